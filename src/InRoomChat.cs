@@ -57,6 +57,7 @@ public class InRoomChat : MonoBehaviourPun
             // RpcTarget.All includes the sender, so its own line arrives through Chat like
             // everyone else's.
             photonView.RPC("Chat", RpcTarget.All, inputLine);
+            GameObject.Find("GameManager").GetComponent<UIManager>().My_Chat = inputLine;
             inputLine = "";
             inputMessage.text = "";
             inputMessage.ActivateInputField();

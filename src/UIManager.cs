@@ -570,13 +570,14 @@ public class UIManager : MonoBehaviourPunCallbacks, IInRoomCallbacks
     {
         for (int i = 0; i < AllPlayers.Count; i++)
         {
-            if (AllPlayers[i] != null && AllPlayers[i].NickName.text == PhotonNetwork.PlayerList[Number].NickName)
+            if (AllPlayers[i] != null && AllPlayers[i].NickName.text.Replace("<挂机中>", "") == PhotonNetwork.PlayerList[Number].NickName)
             {
                 AllPlayers[i].isblocked = false;
+                AllPlayers[i].GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
                 AllPlayers[i].photonView.RPC("ShowPlayer", RpcTarget.All, PhotonNetwork.NickName);
-                if (BlockPlayerNames.Contains(AllPlayers[i].NickName.text))
+                if (BlockPlayerNames.Contains(PhotonNetwork.PlayerList[Number].NickName))
                 {
-                    BlockPlayerNames.Remove(AllPlayers[i].NickName.text);
+                    BlockPlayerNames.Remove(PhotonNetwork.PlayerList[Number].NickName);
                 }
                 yield return null;
             }
