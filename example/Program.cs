@@ -23,6 +23,7 @@ public static class Program
         Application.persistentDataPath = string.IsNullOrEmpty(data) ? Path.Combine(Path.GetTempPath(), "game-data") : data;
         Directory.CreateDirectory(Application.persistentDataPath);
         Application.version = "1.0.0";
+        Application.installerName = Environment.GetEnvironmentVariable("INSTALLER") ?? "";
         Scenes.Register();
         SceneManager.LoadScene("Update");
         Engine.Run(0.1f);
