@@ -2765,6 +2765,7 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
         Texture2D mytexture = UIManager.GetComponent<LoadAllPic>().loadtopaintformobile(picname);
         if (mytexture.width > 360 || mytexture.height > 300)
         {
+            Customskinloaded = true;
             return;
         }
         tempt = mytexture;
