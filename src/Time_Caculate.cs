@@ -12,7 +12,7 @@ public class Time_Caculate : MonoBehaviour
     public int hour;
     public int minute;
     public int second;
-    private float timer; 
+    public float timer; 
 
     public bool hasarrived;
     public int Score;

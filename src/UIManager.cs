@@ -139,6 +139,7 @@ public class UIManager : MonoBehaviourPunCallbacks, IInRoomCallbacks
         mybestime.hour = 0;
         mybestime.minute = 0;
         mybestime.second = 0;
+        mybestime.timer = 0;
         if (FirstPlayer.Is_Actived)
         {
             if (FirstPlayer.Fire.gameObject.activeSelf)
@@ -189,6 +190,7 @@ public class UIManager : MonoBehaviourPunCallbacks, IInRoomCallbacks
             if (FirstPlayer.My_Character != Player_Status.Alive)
             {
                 FirstPlayer.My_Character = Player_Status.Alive;
+                FirstPlayer.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
             }
             if (FirstPlayer.GetComponent<SpriteRenderer>().color != new Color32(255, 255, 255, 255))
             {
@@ -248,6 +250,7 @@ public class UIManager : MonoBehaviourPunCallbacks, IInRoomCallbacks
             {
 
                 SecondPlayer.My_Character = Player_Status.Alive;
+                SecondPlayer.GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Dynamic;
             }
             if (SecondPlayer.GetComponent<SpriteRenderer>().color != new Color32(255, 255, 255, 255))
             {
