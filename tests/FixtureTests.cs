@@ -91,10 +91,7 @@ public class FixtureTests : GameTest
     {
         UIManager ui = EnterLevel();
         PlayerController body = ui.FirstPlayer;
-        Input.SetTouch(0, new Vector2(1670, 800), TouchPhase.Began);
-        Frames(1);
-        Input.SetTouch(0, new Vector2(1670, 800), TouchPhase.Ended);
-        Frames(10);
+        Release(new Vector2(1670, 800));
         Assert.Equal(Gouzi_Status.Gouzi_GouzhuQiang, body.Mygouzi_Status);
 
         Enter(body, "Teleport");

@@ -81,4 +81,15 @@ public abstract class GameTest : IDisposable
     {
         Engine.TriggerExit(player.GetComponent<PolygonCollider2D>(), Find<Collider2D>(fixture));
     }
+
+    /// <summary>
+    /// One finger on the screen, lifted the next frame, then the hook's flight.
+    /// </summary>
+    protected static void Release(Vector2 position)
+    {
+        Input.SetTouch(0, position, TouchPhase.Began);
+        Frames(1);
+        Input.SetTouch(0, position, TouchPhase.Ended);
+        Frames(15);
+    }
 }

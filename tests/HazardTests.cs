@@ -174,10 +174,7 @@ public class HazardTests : GameTest
     {
         UIManager ui = EnterLevel();
         PlayerController body = ui.FirstPlayer;
-        Input.SetTouch(0, new Vector2(1670, 800), TouchPhase.Began);
-        Frames(1);
-        Input.SetTouch(0, new Vector2(1670, 800), TouchPhase.Ended);
-        Frames(10);
+        Release(new Vector2(1670, 800));
         Assert.Equal(Gouzi_Status.Gouzi_GouzhuQiang, body.Mygouzi_Status);
         Assert.True(body.my_springjoint2d.frequency < 0.1f);
         Enter(body, "Frequency");

@@ -208,15 +208,4 @@ public class MovementTests : GameTest
         Engine.Run(0.5f);
         Assert.Equal("0", timer.Second.text);
     }
-
-    /// <summary>
-    /// One finger on the screen, lifted the next frame, then the hook's flight.
-    /// </summary>
-    static void Release(Vector2 position)
-    {
-        Input.SetTouch(0, position, TouchPhase.Began);
-        Frames(1);
-        Input.SetTouch(0, position, TouchPhase.Ended);
-        Frames(15);
-    }
 }

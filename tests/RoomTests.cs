@@ -186,10 +186,7 @@ public class RoomTests : GameTest
         PlayerController body = ui.FirstPlayer;
         Player bob = PhotonNetwork.AddRemotePlayer("Bob");
         PlayerController copy = PhotonNetwork.InstantiateFor(bob, "Character0", new Vector3(10, 0), Quaternion.identity).GetComponentsInChildren<PlayerController>()[1];
-        Input.SetTouch(0, new Vector2(1670, 800), TouchPhase.Began);
-        Frames(1);
-        Input.SetTouch(0, new Vector2(1670, 800), TouchPhase.Ended);
-        Frames(10);
+        Release(new Vector2(1670, 800));
         PhotonStream sent = new PhotonStream(true, null);
         body.OnPhotonSerializeView(sent, new PhotonMessageInfo());
         copy.OnPhotonSerializeView(new PhotonStream(false, sent.ToArray()), new PhotonMessageInfo());
