@@ -201,12 +201,18 @@ public static class Program
     }
 
     /// <summary>
-    /// One line per object: name, "(inactive)" when off, and its text; an inactive object's
-    /// children are left out.
+    /// One line per object: name, "(inactive)" when off, and its text or a player's state; an
+    /// inactive object's children are left out.
     /// </summary>
     static void Show(GameObject go, string indent)
     {
         string text = go.GetComponent<Text>()?.text ?? go.GetComponent<TextMesh>()?.text ?? go.GetComponent<InputField>()?.text;
+        PlayerController player = go.GetComponent<PlayerController>();
+        if (player)
+        {
+            Rigidbody2D rb = player.GetComponent<Rigidbody2D>();
+            text = player.My_Character + ", hook " + player.Mygouzi_Status + ", at " + rb.position + ", velocity " + rb.velocity + ", facing " + (go.transform.localScale.x < 0 ? "left" : "right");
+        }
         Console.WriteLine(indent + go.name + (go.activeSelf ? "" : " (inactive)") + (string.IsNullOrEmpty(text) ? "" : ": " + text.Replace("\n", "\\n")));
         if (go.activeSelf)
         {
