@@ -9,11 +9,8 @@ namespace GameAnalyticsSDK
         // Every design event so far, in order; Value is null for an event sent without one.
         public static readonly List<(string Name, float? Value)> DesignEvents = new List<(string Name, float? Value)>();
 
-        public static bool IsInitialized { get; private set; }
-
         public static void Initialize()
         {
-            IsInitialized = true;
             Console.WriteLine("GameAnalytics: initialized");
         }
 

@@ -44,10 +44,6 @@ namespace Photon.Pun
         {
         }
 
-        public virtual void OnJoinedRoom()
-        {
-        }
-
         public virtual void OnLeftRoom()
         {
         }

@@ -94,7 +94,7 @@ namespace Photon.Pun
         }
 
         // Host call (the lobby's job): joins the named room, creating it (8 places) when nobody is
-        // in it. Synchronous; OnJoinedRoom follows next frame.
+        // in it. Synchronous.
         public static bool JoinOrCreateRoom(string roomName)
         {
             Room room;
@@ -110,13 +110,6 @@ namespace Photon.Pun
             rooms[roomName] = room;
             room.Add(LocalPlayer);
             CurrentRoom = room;
-            Later(() =>
-            {
-                if (CurrentRoom == room)
-                {
-                    Send(t => t.OnJoinedRoom());
-                }
-            });
             return true;
         }
 

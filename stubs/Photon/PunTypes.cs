@@ -56,8 +56,6 @@ namespace Photon.Pun
 
         public bool IsWriting { get; private set; }
 
-        public bool IsReading => !IsWriting;
-
         public PhotonStream(bool write, object[] incomingData)
         {
             IsWriting = write;

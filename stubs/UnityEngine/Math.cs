@@ -17,9 +17,6 @@ namespace UnityEngine
         public static Vector2 zero => new Vector2(0, 0);
         public static Vector2 one => new Vector2(1, 1);
         public static Vector2 up => new Vector2(0, 1);
-        public static Vector2 down => new Vector2(0, -1);
-        public static Vector2 right => new Vector2(1, 0);
-        public static Vector2 left => new Vector2(-1, 0);
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
 
@@ -72,7 +69,6 @@ namespace UnityEngine
 
         public static Vector3 zero => new Vector3(0, 0, 0);
         public static Vector3 one => new Vector3(1, 1, 1);
-        public static Vector3 up => new Vector3(0, 1, 0);
 
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
 
@@ -83,11 +79,6 @@ namespace UnityEngine
                 float m = magnitude;
                 return m > 1e-5f ? new Vector3(x / m, y / m, z / m) : zero;
             }
-        }
-
-        public static float Distance(Vector3 a, Vector3 b)
-        {
-            return (a - b).magnitude;
         }
 
         public static Vector3 MoveTowards(Vector3 current, Vector3 target, float maxDistanceDelta)
@@ -149,9 +140,7 @@ namespace UnityEngine
         }
 
         public static Color white => new Color(1, 1, 1, 1);
-        public static Color black => new Color(0, 0, 0, 1);
         public static Color green => new Color(0, 1, 0, 1);
-        public static Color clear => new Color(0, 0, 0, 0);
 
         public static bool operator ==(Color x, Color y) =>
             Math.Abs(x.r - y.r) < 1e-5f && Math.Abs(x.g - y.g) < 1e-5f && Math.Abs(x.b - y.b) < 1e-5f && Math.Abs(x.a - y.a) < 1e-5f;
@@ -251,11 +240,6 @@ namespace UnityEngine
         public static int Range(int minInclusive, int maxExclusive)
         {
             return maxExclusive <= minInclusive ? minInclusive : generator.Next(minInclusive, maxExclusive);
-        }
-
-        public static float Range(float minInclusive, float maxInclusive)
-        {
-            return minInclusive + (float)generator.NextDouble() * (maxInclusive - minInclusive);
         }
     }
 }

@@ -28,7 +28,6 @@ namespace UnityEngine.Networking
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
         public string url { get; private set; }
-        public long responseCode { get; private set; }
         public string error { get; private set; }
         public bool isNetworkError { get; private set; }
         public bool isHttpError { get; private set; }
@@ -49,12 +48,11 @@ namespace UnityEngine.Networking
             try
             {
                 using HttpResponseMessage response = await client.GetAsync(url);
-                responseCode = (long)response.StatusCode;
                 downloadHandler.text = await response.Content.ReadAsStringAsync();
                 if (!response.IsSuccessStatusCode)
                 {
                     isHttpError = true;
-                    error = "HTTP/1.1 " + responseCode + " " + response.ReasonPhrase;
+                    error = "HTTP/1.1 " + (int)response.StatusCode + " " + response.ReasonPhrase;
                 }
             }
             catch (Exception e) when (e is HttpRequestException || e is TaskCanceledException)

@@ -310,13 +310,7 @@ namespace UnityEngine
 
         public Vector3 localPosition { get; set; }
         public Vector3 localScale { get; set; } = Vector3.one;
-        public Quaternion localRotation { get; set; } = Quaternion.identity;
-
-        public Quaternion rotation
-        {
-            get { return localRotation; }
-            set { localRotation = value; }
-        }
+        public Quaternion rotation { get; set; } = Quaternion.identity;
 
         public Vector3 position
         {
@@ -338,11 +332,6 @@ namespace UnityEngine
         public Transform GetChild(int index)
         {
             return children[index];
-        }
-
-        public Transform Find(string name)
-        {
-            return children.Find(c => c.name == name);
         }
 
         public void SetParent(Transform newParent)
@@ -367,7 +356,7 @@ namespace UnityEngine
         {
             localPosition = old.localPosition;
             localScale = old.localScale;
-            localRotation = old.localRotation;
+            rotation = old.rotation;
             parentTransform = old.parentTransform;
             if (parentTransform != null)
             {
@@ -389,8 +378,6 @@ namespace UnityEngine
     public class RectTransform : Transform
     {
         public Vector2 anchoredPosition { get; set; }
-        public Vector2 sizeDelta { get; set; }
-        public Vector2 offsetMin { get; set; }
         public Vector2 offsetMax { get; set; }
     }
 

@@ -23,7 +23,6 @@ namespace UnityEngine
         public Vector2 velocity { get; set; }
         public RigidbodyType2D bodyType { get; set; }
         public float gravityScale { get; set; } = 1;
-        public float mass { get; set; } = 1;
 
         public Vector2 position
         {
@@ -37,7 +36,7 @@ namespace UnityEngine
             {
                 return;
             }
-            velocity += mode == ForceMode2D.Impulse ? force / mass : force * Time.deltaTime / mass;
+            velocity += mode == ForceMode2D.Impulse ? force : force * Time.deltaTime;
         }
     }
 
@@ -104,8 +103,6 @@ namespace UnityEngine
     public class SpringJoint2D : Joint2D
     {
         public float frequency { get; set; }
-        public float distance { get; set; } = 1;
-        public float dampingRatio { get; set; }
     }
 
     public struct RaycastHit2D

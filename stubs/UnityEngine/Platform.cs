@@ -13,9 +13,7 @@ namespace UnityEngine
         internal static double timeAsDouble;
 
         public static float deltaTime => 0.02f;
-        public static float fixedDeltaTime => 0.02f;
         public static float time => (float)timeAsDouble;
-        public static int frameCount { get; internal set; }
     }
 
     public static class Screen
@@ -161,10 +159,6 @@ namespace UnityEngine
         public static void SetInt(string key, int value) => Set(key, value);
 
         public static void SetString(string key, string value) => Set(key, value);
-
-        public static void Save()
-        {
-        }
     }
 
     public static class Debug

@@ -28,12 +28,6 @@ namespace UnityEngine
     {
         Vector3[] positions = new Vector3[2];
 
-        public int positionCount
-        {
-            get { return positions.Length; }
-            set { Array.Resize(ref positions, value); }
-        }
-
         public void SetPosition(int index, Vector3 position)
         {
             positions[index] = position;
