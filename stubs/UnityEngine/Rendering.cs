@@ -307,6 +307,9 @@ namespace UnityEngine
         }
     }
 
+    /// <summary>
+    /// Keeps the state last played and the normalized time it was played from.
+    /// </summary>
     public class Animator : Behaviour
     {
         AnimatorStateInfo current;
@@ -319,14 +322,6 @@ namespace UnityEngine
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             return current;
-        }
-
-        internal void Tick(float deltaTime)
-        {
-            if (enabled && current.stateName != null)
-            {
-                current.normalizedTime += deltaTime;
-            }
         }
     }
 
