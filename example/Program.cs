@@ -75,10 +75,16 @@ public static class Program
                 Input.SetTouch(0, finger, TouchPhase.Ended);
                 break;
             case "enter":
-                Engine.TriggerEnter(ActivePlayer(), Find(rest).GetComponent<Collider2D>());
+                foreach (Collider2D collider in ActivePlayer().GetComponentsInChildren<Collider2D>())
+                {
+                    Engine.TriggerEnter(collider, Find(rest).GetComponent<Collider2D>());
+                }
                 break;
             case "exit":
-                Engine.TriggerExit(ActivePlayer(), Find(rest).GetComponent<Collider2D>());
+                foreach (Collider2D collider in ActivePlayer().GetComponentsInChildren<Collider2D>(true))
+                {
+                    Engine.TriggerExit(collider, Find(rest).GetComponent<Collider2D>());
+                }
                 break;
             case "join":
                 if (PhotonNetwork.JoinOrCreateRoom(rest))
@@ -90,6 +96,9 @@ public static class Program
             case "remote":
                 Player player = PhotonNetwork.AddRemotePlayer(rest);
                 PhotonNetwork.InstantiateFor(player, Scenes.CharacterIds[0], Find("StartPoint").transform.position, Quaternion.identity);
+                break;
+            case "disconnect":
+                PhotonNetwork.Disconnect();
                 break;
             case "wait":
                 Engine.Run(float.Parse(rest, CultureInfo.InvariantCulture));
@@ -156,11 +165,10 @@ public static class Program
         Input.SetTouch(0, finger, phase);
     }
 
-    static Collider2D ActivePlayer()
+    static PlayerController ActivePlayer()
     {
         UIManager ui = Find("GameManager").GetComponent<UIManager>();
-        PlayerController player = ui.FirstPlayer.Is_Actived ? ui.FirstPlayer : ui.SecondPlayer;
-        return player.GetComponent<PolygonCollider2D>();
+        return ui.FirstPlayer.Is_Actived ? ui.FirstPlayer : ui.SecondPlayer;
     }
 
     static GameObject Find(string name)
@@ -201,8 +209,9 @@ public static class Program
     }
 
     /// <summary>
-    /// One line per object: name, "(inactive)" when off, and its text or a player's state; an
-    /// inactive object's children are left out.
+    /// One line per object: name, on the first line its position, "(inactive)" when off, "(hidden)"
+    /// when its renderer is off, the clip its Animation plays, its line's two points, and its text
+    /// or a player's state; an inactive object's children are left out.
     /// </summary>
     static void Show(GameObject go, string indent)
     {
@@ -210,10 +219,16 @@ public static class Program
         PlayerController player = go.GetComponent<PlayerController>();
         if (player)
         {
-            Rigidbody2D rb = player.GetComponent<Rigidbody2D>();
-            text = player.My_Character + ", hook " + player.Mygouzi_Status + ", at " + rb.position + ", velocity " + rb.velocity + ", facing " + (go.transform.localScale.x < 0 ? "left" : "right");
+            text = player.My_Character + ", hook " + player.Mygouzi_Status + ", velocity " + player.GetComponent<Rigidbody2D>().velocity + ", facing " + (go.transform.localScale.x < 0 ? "left" : "right");
         }
-        Console.WriteLine(indent + go.name + (go.activeSelf ? "" : " (inactive)") + (string.IsNullOrEmpty(text) ? "" : ": " + text.Replace("\n", "\\n")));
+        Renderer renderer = go.GetComponent<Renderer>();
+        LineRenderer line = go.GetComponent<LineRenderer>();
+        Animation animation = go.GetComponent<Animation>();
+        AnimationState clip = animation ? animation.Cast<AnimationState>().FirstOrDefault(state => animation.IsPlaying(state.name)) : null;
+        Console.WriteLine(indent + go.name + (indent == "" ? " at " + (Vector2)go.transform.position : "") + (go.activeSelf ? "" : " (inactive)")
+            + (renderer && !renderer.enabled ? " (hidden)" : "") + (clip != null ? ", playing " + clip.name : "")
+            + (line && line.enabled ? ", line " + (Vector2)line.GetPosition(0) + " to " + (Vector2)line.GetPosition(1) : "")
+            + (string.IsNullOrEmpty(text) ? "" : ": " + text.Replace("\n", "\\n")));
         if (go.activeSelf)
         {
             foreach (Transform child in go.transform)

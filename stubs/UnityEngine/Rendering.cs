@@ -2,6 +2,7 @@
 // keep their state (sprites, colours, line points, which clip plays and its time, play state).
 // Texture2D.LoadImage decodes real PNG/JPG bytes through StbImageSharp.
 using System;
+using System.Collections;
 using System.Collections.Generic;
 using StbImageSharp;
 
@@ -202,8 +203,9 @@ namespace UnityEngine
 
     /// <summary>
     /// A clip plays from its state's time and stops (time back to 0) once its length has passed.
+    /// Enumerates its states, as Unity's does.
     /// </summary>
-    public class Animation : Behaviour
+    public class Animation : Behaviour, IEnumerable
     {
         readonly Dictionary<string, AnimationState> states = new Dictionary<string, AnimationState>();
 
@@ -235,6 +237,11 @@ namespace UnityEngine
         public bool IsPlaying(string name)
         {
             return states.TryGetValue(name, out AnimationState state) && state.playing;
+        }
+
+        public IEnumerator GetEnumerator()
+        {
+            return states.Values.GetEnumerator();
         }
 
         public bool Play(string animation)
