@@ -12,8 +12,8 @@ public class UpdateVersionManager : MonoBehaviour
     private System.Version curVersion;      //当前程序运行的程序版本
 
    
-    public string VersionURL = "http://www.updates.example/version.txt";  //远程REST服务器VERSION地址
-    public string NewAPK_URL = "http://www.updates.example/apk.txt";      //远程REST服务器最新APK url地址
+    public string VersionURL = "https://www.updates.example/version.txt";  //远程REST服务器VERSION地址
+    public string NewAPK_URL = "https://www.updates.example/apk.txt";      //远程REST服务器最新APK url地址
     System.Version onlineVersion;       //获取最新远程服务器上的VERSION
     private string APKURL;              //获取最新版本apkURL
     public GameObject NewVersion_UI;    //若检验有新版本，UI的开启
@@ -36,13 +36,14 @@ public class UpdateVersionManager : MonoBehaviour
     {
 
         //1.创建请求
-        UnityWebRequest req = UnityWebRequest.Get(VersionURL);
+        using UnityWebRequest req = UnityWebRequest.Get(VersionURL);
         //2.发送请求
         yield return req.SendWebRequest();
         //3.判断是否有错误
         if (req.isHttpError || req.isNetworkError)
         {
             Debug.LogError(req.error);
+            SceneManager.LoadScene("Login");
             yield break;
         }
 
@@ -50,15 +51,15 @@ public class UpdateVersionManager : MonoBehaviour
         onlineVersion = new System.Version(req.downloadHandler.text);
         curVersion = new System.Version(Application.version);
    
-        if (onlineVersion != curVersion)
+        if (onlineVersion > curVersion)
         {
                 Debug.LogFormat("当前版本不是最新版本({0}),请及时更新到最新版本({1})", curVersion, onlineVersion);
                 NewVersion_UI.SetActive(true);
           
         }
-        else if (onlineVersion == curVersion)
+        else if (onlineVersion <= curVersion)
         {
-            Debug.LogFormat("当前版本已经是最新版本({0})", onlineVersion);
+            Debug.LogFormat("当前版本已经是最新版本({0})", curVersion);
             Versionresult.text = "当前版本已经是最新版本";
             SceneManager.LoadScene("Login");
         }
@@ -91,19 +92,20 @@ public class UpdateVersionManager : MonoBehaviour
     {
 
         //1.创建请求
-        UnityWebRequest req = UnityWebRequest.Get(NewAPK_URL);
+        using UnityWebRequest req = UnityWebRequest.Get(NewAPK_URL);
         //2.发送请求
         yield return req.SendWebRequest();
         //3.判断是否有错误
         if (req.isHttpError || req.isNetworkError)
         {
+            Debug.LogError(req.error);
             yield break;
         }
 
-        //4.获取更新链接
+        //4.获取更新链接，只打开更新服务器自己的链接
         APKURL = req.downloadHandler.text;
-
-        if (!string.IsNullOrEmpty(APKURL))
+        System.Uri source = new System.Uri(NewAPK_URL);
+        if (!string.IsNullOrEmpty(APKURL) && System.Uri.TryCreate(APKURL, System.UriKind.Absolute, out System.Uri link) && link.Scheme == source.Scheme && link.Host == source.Host)
         {
             Application.OpenURL(APKURL.ToString());
             Application.Quit();

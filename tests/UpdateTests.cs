@@ -12,7 +12,7 @@ using Xunit;
 public class UpdateTests : GameTest
 {
     [Fact]
-    public void VersionCheckGoesToLoginWhenLatestOffersUpdateWhenNotAndOnlyLogsWhenServerDown()
+    public void VersionCheckGoesToLoginWhenLatestOffersUpdateWhenNotAndLogsAndGoesToLoginWhenServerDown()
     {
         using (Serve("1.0.0", ""))
         {
@@ -39,12 +39,11 @@ public class UpdateTests : GameTest
         Console.SetOut(stdout);
         Assert.Contains("Error: ", log.ToString());
         Assert.Equal("", down.text);
-        Assert.Null(Find("NewVersion_UI"));
-        Assert.Equal("Update", SceneManager.GetActiveScene().name);
+        Assert.Equal("Login", SceneManager.GetActiveScene().name);
     }
 
     [Fact]
-    public void DownloadOpensTapTapPageOrApkUrlAndQuitsAndGiveupQuits()
+    public void DownloadOpensTapTapPageOrApkUrlOfTheUpdateServerAndQuitsAndGiveupQuits()
     {
         using (Serve("1.0.1", "http://127.0.0.1/game-1.0.1.apk"))
         {
@@ -64,6 +63,15 @@ public class UpdateTests : GameTest
             Assert.True(Application.QuitCalled);
         }
         Engine.Reset();
+        using (Serve("1.0.1", "https://www.example.com/game-1.0.1.apk"))
+        {
+            SceneManager.LoadScene("Update");
+            Frames(3);
+            Find<UpdateVersionManager>("UpdateVersionManager").DonlowdNewestVersion();
+            Frames(3);
+            Assert.Empty(Application.OpenedURLs);
+            Assert.False(Application.QuitCalled);
+        }
         SceneManager.LoadScene("Update");
         Find<UpdateVersionManager>("UpdateVersionManager").Giveup();
         Assert.True(Application.QuitCalled);

@@ -23,7 +23,7 @@ namespace UnityEngine.Networking
         }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -36,6 +36,11 @@ namespace UnityEngine.Networking
         public static UnityWebRequest Get(string uri)
         {
             return new UnityWebRequest { url = uri };
+        }
+
+        // Nothing native is held here: the answer is read whole before the request is done.
+        public void Dispose()
+        {
         }
 
         public UnityWebRequestAsyncOperation SendWebRequest()
