@@ -249,8 +249,11 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
                     if (IsBenti)
                     {
                         loadcustomcharacterfromsaving((string)ZiDingyiID);
-                        splitstring = UIManager.GetComponent<LoadAllPic>().SplitString(My_CustomSkin);
-                        photonView.RPC("TransferTexture", RpcTarget.OthersBuffered, splitstring);
+                        if (My_CustomSkin != null)
+                        {
+                            splitstring = UIManager.GetComponent<LoadAllPic>().SplitString(My_CustomSkin);
+                            photonView.RPC("TransferTexture", RpcTarget.OthersBuffered, splitstring);
+                        }
                     }
                 }
             }
@@ -261,7 +264,7 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
             Vector2 currentPos = t2.anchoredPosition;
             float m = Screen.height * currentPos.y / 1080;
             button_Center = new Vector2(Screen.width + m * currentPos.x / currentPos.y, m);//圆心的坐标
-            RandomID = UnityEngine.Random.Range(0, 1000); //判断这个身体是谁的，从而判断哪个钩子是他的钩子。
+            RandomID = photonView.ViewID; //判断这个身体是谁的，从而判断哪个钩子是他的钩子。
             if (IsBenti)
             {
                 Screen.sleepTimeout = SleepTimeout.NeverSleep;
@@ -305,6 +308,7 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
             }
             CianimtionBofang = false;
             cianimation.Play("ci backtonormal");
+            ci.Clear();
             for (int i = 0; i < Stick_Parent.transform.childCount; i++)
             {
                 ci.Add(i);
@@ -1880,7 +1884,7 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
                     RB.bodyType = RigidbodyType2D.Static;
                 }
                 int temp;
-                int[] tempInt = new int[4]; //碰到死亡的时候产生随机取刺的代码，一次性取出4根，取完或者取到4根就一次性发送给所有人
+                int[] tempInt = { -1, -1, -1, -1 }; //碰到死亡的时候产生随机取刺的代码，一次性取出4根，取完或者取到4根就一次性发送给所有人
                 for (int i = 0; i < 4; i++)
                 {
                     if (ci.Count == 0)
@@ -2045,7 +2049,7 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
                     int hammercurrentpower = collision.transform.parent.GetComponent<PlayerController>().Hammerpower;
                     if (hammercurrentpower == 10)
                     {
-                        RB.AddForce((RB.position + Vector2.up * 6 - hammerpos).normalized * Hammerpower, ForceMode2D.Impulse);
+                        RB.AddForce((RB.position + Vector2.up * 6 - hammerpos).normalized * hammercurrentpower, ForceMode2D.Impulse);
                     }
                     else
                     {
@@ -2586,12 +2590,13 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
         if (!MyGouzi.enabled)
         {
             MyGouzi.enabled = true;
+            gouziyidongdian = transform.position;
         }
         if (gouziyidongdian == gouzidian)
         {
             return;
         }
-        gouziyidongdian = Vector3.MoveTowards(RB.position, gouzidian, Time.deltaTime * 100);
+        gouziyidongdian = Vector3.MoveTowards(gouziyidongdian, gouzidian, Time.deltaTime * 100);
         MyGouzi.SetPosition(0, transform.position);
         MyGouzi.SetPosition(1, gouziyidongdian);
     }
@@ -2627,7 +2632,11 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
         if (target == null || target.RandomID != TargetID)
         {
             target = UIManager.AllPlayers.Find(player => player.RandomID == TargetID);
-            if (target != null && target.RB != null)
+            if (target == null)
+            {
+                return;
+            }
+            if (target.RB != null)
             {
                 my_springjoint2d.enabled = true;
                 my_springjoint2d.connectedBody = target.RB;
@@ -2746,6 +2755,7 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
         {
             if (pause && Mygouzi_Status == Gouzi_Status.Gouzi_GouzhuJuese)
             {
+                my_springjoint2d.connectedBody.GetComponent<PlayerController>().connectedmeamount--;
                 Mygouzi_Status = Gouzi_Status.None;
             }
         }
@@ -2858,7 +2868,7 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
     {
         for (int i = 0; i < Ci_ID.Length; i++)
         {
-            if (Ci_ID[i].Equals(null))
+            if (Ci_ID[i] < 0)
             {
                 break;
             }

@@ -1,3 +1,5 @@
+using System;
+using System.IO;
 using GameAnalyticsSDK;
 using Photon.Pun;
 using Photon.Realtime;
@@ -180,12 +182,27 @@ public class RoomTests : GameTest
     }
 
     [Fact]
-    public void RemoteCopyReadsTheLocalStateAndFollowsHookAndStatus()
+    public void RemoteCopyReadsTheLocalStateAndFollowsHookOnlyOntoAPlayerItFindsAndStatus()
     {
         UIManager ui = EnterLevel();
         PlayerController body = ui.FirstPlayer;
         Player bob = PhotonNetwork.AddRemotePlayer("Bob");
         PlayerController copy = PhotonNetwork.InstantiateFor(bob, "Character0", new Vector3(10, 0), Quaternion.identity).GetComponentsInChildren<PlayerController>()[1];
+        Frames(1);
+        copy.Mygouzi_Status = Gouzi_Status.Gouzi_GouzhuJuese;
+        copy.TargetID = -1;
+        TextWriter stdout = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        Frames(2);
+        Console.SetOut(stdout);
+        Assert.DoesNotContain("Exception", log.ToString());
+        copy.Mygouzi_Status = Gouzi_Status.Gouzi_GouzhuJuese;
+        copy.TargetID = body.RandomID;
+        Frames(2);
+        Assert.Equal(body.GetComponent<Rigidbody2D>(), copy.my_springjoint2d.connectedBody);
+        Assert.Equal(1, body.connectedmeamount);
+
         Release(new Vector2(1670, 800));
         PhotonStream sent = new PhotonStream(true, null);
         body.OnPhotonSerializeView(sent, new PhotonMessageInfo());
