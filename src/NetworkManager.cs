@@ -323,8 +323,8 @@ public class NetworkManager : MonoBehaviourPunCallbacks
         // The tutorial panel shows only for players who had no saved name this session.
         if (SlectionPannel.activeSelf&&isnewfplayerornot)  {needjiaoxue.SetActive(true);}
         
-        // Keeps the connection alive for 10000 ms while the app is in the background.
-        PhotonNetwork.KeepAliveInBackground = 10000;
+        // Keeps the connection alive for 10 seconds while the app is in the background.
+        PhotonNetwork.KeepAliveInBackground = 10;
     }
     public override void OnDisconnected(DisconnectCause cause)
     {

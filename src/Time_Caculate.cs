@@ -32,7 +32,7 @@ public class Time_Caculate : MonoBehaviour
             if (timer>=1)
             {
                 second+=1;
-                timer = 0;
+                timer -= 1;
             }
             if (second>=60)
             {

@@ -517,23 +517,20 @@ public class UIManager : MonoBehaviourPunCallbacks, IInRoomCallbacks
             Allplayers_UI.transform.GetChild(i).GetChild(0).GetComponent<Text>().text = (i + 1).ToString() + ":";
 
             //判断状态
-            if (BlockPlayerNames.Count >= 1)
+            if (BlockPlayerNames.Contains(PhotonNetwork.PlayerList[i].NickName))
             {
-                if (BlockPlayerNames.Contains(PhotonNetwork.PlayerList[i].NickName))
+                Allplayers_UI.transform.GetChild(i).GetChild(2).gameObject.SetActive(false);
+                Allplayers_UI.transform.GetChild(i).GetChild(4).gameObject.SetActive(true);
+            }
+            else
+            {
+                if (Allplayers_UI.transform.GetChild(i).GetChild(4).gameObject.activeSelf)
                 {
-                    Allplayers_UI.transform.GetChild(i).GetChild(2).gameObject.SetActive(false);
-                    Allplayers_UI.transform.GetChild(i).GetChild(4).gameObject.SetActive(true);
+                    Allplayers_UI.transform.GetChild(i).GetChild(4).gameObject.SetActive(false);
                 }
-                else
+                if (!Allplayers_UI.transform.GetChild(i).GetChild(2).gameObject.activeSelf)
                 {
-                    if (Allplayers_UI.transform.GetChild(i).GetChild(4).gameObject.activeSelf)
-                    {
-                        Allplayers_UI.transform.GetChild(i).GetChild(4).gameObject.SetActive(false);
-                    }
-                    if (!Allplayers_UI.transform.GetChild(i).GetChild(2).gameObject.activeSelf)
-                    {
-                        Allplayers_UI.transform.GetChild(i).GetChild(2).gameObject.SetActive(true);
-                    }
+                    Allplayers_UI.transform.GetChild(i).GetChild(2).gameObject.SetActive(true);
                 }
             }
             if (PhotonNetwork.PlayerList[i].NickName == PhotonNetwork.LocalPlayer.NickName)
