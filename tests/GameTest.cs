@@ -40,6 +40,19 @@ public abstract class GameTest : IDisposable
         }
     }
 
+    /// <summary>
+    /// Runs count frames and returns what they wrote to standard output.
+    /// </summary>
+    protected static string LoggedFrames(int count)
+    {
+        TextWriter stdout = Console.Out;
+        StringWriter log = new StringWriter();
+        Console.SetOut(log);
+        Frames(count);
+        Console.SetOut(stdout);
+        return log.ToString();
+    }
+
     protected static GameObject Find(string name)
     {
         return GameObject.Find(name);

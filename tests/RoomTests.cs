@@ -1,5 +1,3 @@
-using System;
-using System.IO;
 using GameAnalyticsSDK;
 using Photon.Pun;
 using Photon.Realtime;
@@ -191,12 +189,7 @@ public class RoomTests : GameTest
         Frames(1);
         copy.Mygouzi_Status = Gouzi_Status.Gouzi_GouzhuJuese;
         copy.TargetID = -1;
-        TextWriter stdout = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        Frames(2);
-        Console.SetOut(stdout);
-        Assert.DoesNotContain("Exception", log.ToString());
+        Assert.DoesNotContain("Exception", LoggedFrames(2));
         copy.Mygouzi_Status = Gouzi_Status.Gouzi_GouzhuJuese;
         copy.TargetID = body.RandomID;
         Frames(2);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -32,12 +31,7 @@ public class UpdateTests : GameTest
         Serve("1.0.0", "").Close();
         SceneManager.LoadScene("Update");
         Text down = Find<Text>("Versionresult");
-        TextWriter stdout = Console.Out;
-        StringWriter log = new StringWriter();
-        Console.SetOut(log);
-        Frames(3);
-        Console.SetOut(stdout);
-        Assert.Contains("Error: ", log.ToString());
+        Assert.Contains("Error: ", LoggedFrames(3));
         Assert.Equal("", down.text);
         Assert.Equal("Login", SceneManager.GetActiveScene().name);
     }
