@@ -1515,7 +1515,7 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
     void mygouzisuohui()
     {
         gouziyidongdian = Vector3.MoveTowards(gouziyidongdian, transform.position, Time.deltaTime * 100);
-        MyGouzi.SetPosition(0, transform.position); ;
+        MyGouzi.SetPosition(0, transform.position);
         MyGouzi.SetPosition(1, gouziyidongdian);
         if (MyGouzi.GetPosition(1) == transform.position)
         {
@@ -2680,7 +2680,7 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
             Mygouzi_Status = Gouzi_Status.None;
             #endregion
         }
-        MyGouzi.SetPosition(0, transform.position); ;
+        MyGouzi.SetPosition(0, transform.position);
         MyGouzi.SetPosition(1, gouziyidongdian);
     }
     #endregion
@@ -2771,14 +2771,12 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
     }
     private void loadcustomcharacterfromsaving(string picname)
     {
-        Texture2D tempt;
         Texture2D mytexture = UIManager.GetComponent<LoadAllPic>().loadtopaintformobile(picname);
         if (mytexture.width > 360 || mytexture.height > 300)
         {
             Customskinloaded = true;
             return;
         }
-        tempt = mytexture;
         picname = Application.persistentDataPath + "/" + picname;
         if (IsBenti)
         {
@@ -2788,7 +2786,7 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
             }
             My_CustomSkin = UIManager.GetComponent<LoadAllPic>().Texture2dToBase64(picname);
         }
-        Sprite temps = Sprite.Create(tempt, new Rect(0, 0, tempt.width, tempt.height), new Vector2(0.5f, 0.3f));
+        Sprite temps = Sprite.Create(mytexture, new Rect(0, 0, mytexture.width, mytexture.height), new Vector2(0.5f, 0.3f));
         my_sprite.sprite = temps;
         Active_sprite = temps;
         Dizz_sprite = temps;
@@ -2848,14 +2846,12 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
     private Texture2D ScaleTexture(Texture2D source, float targetWidth, float targetHeight)
     {
         Texture2D result = new Texture2D((int)targetWidth, (int)targetHeight, source.format, false);
-        float incX = (1.0f / targetWidth);
-        float incY = (1.0f / targetHeight);
 
         for (int i = 0; i < result.height; ++i)
         {
             for (int j = 0; j < result.width; ++j)
             {
-                Color newColor = source.GetPixelBilinear((float)j / (float)result.width, (float)i / (float)result.height);
+                Color newColor = source.GetPixelBilinear((float)j / result.width, (float)i / result.height);
                 result.SetPixel(j, i, newColor);
             }
         }

@@ -62,7 +62,7 @@ public class UIManager : MonoBehaviourPunCallbacks, IInRoomCallbacks
      
         GetComponentInParent<Canvas>().worldCamera = Camera.main;
         roomname.text = "房间名: " + PhotonNetwork.CurrentRoom.Name;
-        var myscore = PlayerPrefs.GetInt(SceneManager.GetActiveScene().name); ;
+        var myscore = PlayerPrefs.GetInt(SceneManager.GetActiveScene().name);
         mybestime = GetComponent<Time_Caculate>();
         if (PlayerPrefs.HasKey(SceneManager.GetActiveScene().name))
         {

@@ -107,7 +107,7 @@ public class UpdateVersionManager : MonoBehaviour
         System.Uri source = new System.Uri(NewAPK_URL);
         if (!string.IsNullOrEmpty(APKURL) && System.Uri.TryCreate(APKURL, System.UriKind.Absolute, out System.Uri link) && link.Scheme == source.Scheme && link.Host == source.Host)
         {
-            Application.OpenURL(APKURL.ToString());
+            Application.OpenURL(APKURL);
             Application.Quit();
         }
 
