@@ -260,10 +260,10 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
             Gouzi_Circle = UIManager.Circle_Button; //圆按钮
             MyRay = new Ray2D(transform.position, Vector2.up);
             originalx = transform.localScale.x;
-            RectTransform t2 = Gouzi_Circle.GetComponent<RectTransform>(); //圆按钮的位置
-            Vector2 currentPos = t2.anchoredPosition;
-            float m = Screen.height * currentPos.y / 1080;
-            button_Center = new Vector2(Screen.width + m * currentPos.x / currentPos.y, m);//圆心的坐标
+            RectTransform circleRect = Gouzi_Circle.GetComponent<RectTransform>(); //圆按钮的位置
+            Vector2 currentPos = circleRect.anchoredPosition;
+            float centerY = Screen.height * currentPos.y / 1080;
+            button_Center = new Vector2(Screen.width + centerY * currentPos.x / currentPos.y, centerY);//圆心的坐标
             RandomID = photonView.ViewID; //判断这个身体是谁的，从而判断哪个钩子是他的钩子。
             if (IsBenti)
             {
@@ -654,12 +654,12 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
                         {
                             NickName.text = NickName.text.Remove(NickName.text.Length - 5);
                         }
-                        Color32 AfkColor = new Color32(255, 255, 255, 255);
-                        my_sprite.color = AfkColor;
+                        Color32 NormalColor = new Color32(255, 255, 255, 255);
+                        my_sprite.color = NormalColor;
                         print("解除挂机颜色改变");
-                        FrontFootAnimation.GetComponent<SpriteRenderer>().color = AfkColor;
-                        BackFootAnimation.GetComponent<SpriteRenderer>().color = AfkColor;
-                        HammerAnimation.GetComponent<SpriteRenderer>().color = AfkColor;
+                        FrontFootAnimation.GetComponent<SpriteRenderer>().color = NormalColor;
+                        BackFootAnimation.GetComponent<SpriteRenderer>().color = NormalColor;
+                        HammerAnimation.GetComponent<SpriteRenderer>().color = NormalColor;
                     }
                 }
             }
@@ -915,8 +915,7 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
                 {
                     gouziColli.enabled = true;
                 }
-                tail_Test test = gouziColli.GetComponent<tail_Test>();
-                test.enabled = true;
+                gouziColli.GetComponent<tail_Test>().enabled = true;
                 tempV2[0] = MyGouzi.GetPosition(0);
                 tempV2[1] = MyGouzi.GetPosition(1);
                 gouziColli.points = tempV2;
@@ -1883,21 +1882,21 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
                 {
                     RB.bodyType = RigidbodyType2D.Static;
                 }
-                int temp;
-                int[] tempInt = { -1, -1, -1, -1 }; //碰到死亡的时候产生随机取刺的代码，一次性取出4根，取完或者取到4根就一次性发送给所有人
+                int index;
+                int[] Ci_ID = { -1, -1, -1, -1 }; //碰到死亡的时候产生随机取刺的代码，一次性取出4根，取完或者取到4根就一次性发送给所有人
                 for (int i = 0; i < 4; i++)
                 {
                     if (ci.Count == 0)
                     {
                         break;
                     }
-                    temp = UnityEngine.Random.Range(0, ci.Count);
-                    tempInt[i] = ci[temp];
-                    ci.Remove(ci[temp]);
+                    index = UnityEngine.Random.Range(0, ci.Count);
+                    Ci_ID[i] = ci[index];
+                    ci.Remove(ci[index]);
                     print("库里还剩余" + ci.Count + "根刺");
                     if (i == 3 || ci.Count == 0)
                     {
-                        photonView.RPC("QuCi", RpcTarget.All, tempInt);
+                        photonView.RPC("QuCi", RpcTarget.All, Ci_ID);
                     }
                 }
                 if (On_Fire)
@@ -2786,26 +2785,26 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
             }
             My_CustomSkin = UIManager.GetComponent<LoadAllPic>().Texture2dToBase64(picname);
         }
-        Sprite temps = Sprite.Create(mytexture, new Rect(0, 0, mytexture.width, mytexture.height), new Vector2(0.5f, 0.3f));
-        my_sprite.sprite = temps;
-        Active_sprite = temps;
-        Dizz_sprite = temps;
-        NotActive_sprite = temps;
-        DrunkCharacter.sprite = temps;
+        Sprite sprite = Sprite.Create(mytexture, new Rect(0, 0, mytexture.width, mytexture.height), new Vector2(0.5f, 0.3f));
+        my_sprite.sprite = sprite;
+        Active_sprite = sprite;
+        Dizz_sprite = sprite;
+        NotActive_sprite = sprite;
+        DrunkCharacter.sprite = sprite;
         RectTransform drunk = DrunkCharacter.GetComponent<RectTransform>();
         drunk.anchoredPosition = new Vector2(0.5f, 20.2f);
         drunk.localScale = new Vector3(1.239f, 1, 1.077f);
-        Shadow.GetComponent<SpriteRenderer>().sprite = temps;
+        Shadow.GetComponent<SpriteRenderer>().sprite = sprite;
         Shadow.GetComponent<SpriteRenderer>().color = new Color32(0, 0, 0, 35);
-        Second_player.my_sprite.sprite = temps;
-        Second_player.Active_sprite = temps;
-        Second_player.Dizz_sprite = temps;
-        Second_player.NotActive_sprite = temps;
-        Second_player.DrunkCharacter.sprite = temps;
+        Second_player.my_sprite.sprite = sprite;
+        Second_player.Active_sprite = sprite;
+        Second_player.Dizz_sprite = sprite;
+        Second_player.NotActive_sprite = sprite;
+        Second_player.DrunkCharacter.sprite = sprite;
         RectTransform drunk2 = Second_player.DrunkCharacter.GetComponent<RectTransform>();
         drunk2.anchoredPosition = new Vector2(0.5f, 20.2f);
         drunk2.localScale = new Vector3(1.239f, 1, 1.077f);
-        Second_player.Shadow.GetComponent<SpriteRenderer>().sprite = temps;
+        Second_player.Shadow.GetComponent<SpriteRenderer>().sprite = sprite;
         Second_player.Shadow.GetComponent<SpriteRenderer>().color = new Color32(0, 0, 0, 35);
         Customskinloaded = true;
     }
@@ -3101,10 +3100,9 @@ public class PlayerController : MonoBehaviourPunCallbacks, IPunObservable
         if (photonView.IsMine && PhotonNetwork.IsConnected)
         {
             print("写入火焰熄灭信息");
-            Room room = PhotonNetwork.CurrentRoom;
-            ExitGames.Client.Photon.Hashtable ChangeMyNickName = new ExitGames.Client.Photon.Hashtable();
-            ChangeMyNickName.Add(ObjName, PhotonNetwork.ServerTimestamp);
-            room.SetCustomProperties(ChangeMyNickName);
+            ExitGames.Client.Photon.Hashtable hash = new ExitGames.Client.Photon.Hashtable();
+            hash.Add(ObjName, PhotonNetwork.ServerTimestamp);
+            PhotonNetwork.CurrentRoom.SetCustomProperties(hash);
         }
     }
     #region 封锁跳转到选人界面
