@@ -56,7 +56,7 @@ public class InRoomChat : MonoBehaviourPun
             lblRoomMessage.GetComponent<Text>().text = "";
             // RpcTarget.All includes the sender, so its own line arrives through Chat like
             // everyone else's.
-            photonView.RPC("Chat", RpcTarget.All, inputLine);
+            photonView.RPC(ChatRPC, RpcTarget.All, inputLine);
             GameObject.Find("GameManager").GetComponent<UIManager>().My_Chat = inputLine;
             inputLine = "";
             inputMessage.text = "";
